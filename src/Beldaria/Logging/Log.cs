@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Beldaria.Logging
+{
+    public static class Log
+    {
+        public static void Info(string message)
+        {
+            Debug.Log(message);
+        }
+
+        public static void Error(string message)
+        {
+            Debug.LogError(message);
+        }
+    }
+}
