@@ -1,5 +1,8 @@
 // Stand-in of the Unity engine: plain replacements of its static services, not Unity itself.
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -10,6 +13,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
+        public static float realtimeSinceStartup => unscaledTime;
     }
 
     public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
@@ -18,6 +22,29 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform { get; set; }
         public static bool isPlaying { get; set; } = true;
+        public static bool isEditor => false;
+
+        static string _persistentDataPath = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
+            Assembly.GetEntryAssembly()?.GetName().Name ?? "Unity");
+
+        /// <summary>A folder of this machine, created when missing; the host can set it.</summary>
+        public static string persistentDataPath
+        {
+            get => Directory.CreateDirectory(_persistentDataPath).FullName;
+            set => _persistentDataPath = value;
+        }
+
+        /// <summary>Sends OnApplicationQuit, as Unity does before the player closes.</summary>
+        public static void Quit() => UnityHost.Send("OnApplicationQuit");
+    }
+
+    /// <summary>Kept in memory for this run only.</summary>
+    public static class PlayerPrefs
+    {
+        internal static readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
+        public static float GetFloat(string key, float defaultValue = 0) => _floats.TryGetValue(key, out var value) ? value : defaultValue;
+        public static void SetFloat(string key, float value) => _floats[key] = value;
     }
 
     public static class Debug

@@ -26,8 +26,17 @@ namespace SausageThrow.Ads
 
         protected override void DelayedAwake()
         {
-            // The lambda is never removed, so it stays subscribed after this object is destroyed.
-            SceneManager.sceneLoaded += (_, __) => OnLoadedGameScene();
+            SceneManager.sceneLoaded += OnSceneLoaded;
+        }
+
+        protected override void OnDestroyedAfterAwake()
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
+
+        void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            OnLoadedGameScene();
         }
 
         void OnLoadedGameScene()

@@ -1,0 +1,9 @@
+namespace SausageThrow.Ads
+{
+    public enum AdType
+    {
+        SkippableVideo,
+        Video,
+        Static
+    }
+}

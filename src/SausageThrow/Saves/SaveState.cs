@@ -1,0 +1,7 @@
+namespace SausageThrow.Saves
+{
+    public class SaveState
+    {
+        public double secondsPlayed;
+    }
+}
