@@ -10,7 +10,6 @@ using SausageThrow.Initialization;
 using SausageThrow.Saves;
 using SausageThrow.Settings;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -126,15 +125,16 @@ namespace Tests
             var issuer = new GameEventIssuer();
             issuer.InvokePlayerFired();
             var raised = new List<string>();
-            issuer.playerAboutToFire += () => raised.Add("playerAboutToFire");
-            issuer.playerFired += () => raised.Add("playerFired");
-            issuer.playerStopped += () => raised.Add("playerStopped");
-            issuer.gameStarted += () => raised.Add("gameStarted");
-            issuer.gameOver += () => raised.Add("gameOver");
+            System.Action Note(string name) => () => raised.Add(name);
+            issuer.playerAboutToFire += Note("playerAboutToFire");
+            issuer.playerFired += Note("playerFired");
+            issuer.playerStopped += Note("playerStopped");
+            issuer.gameStarted += Note("gameStarted");
+            issuer.gameOver += Note("gameOver");
             issuer.adStarted += data => raised.Add("adStarted " + data.reason);
             issuer.adFinished += data => raised.Add("adFinished " + data.reason);
-            issuer.scoreChanged += () => raised.Add("scoreChanged");
-            issuer.highscoreChanged += () => raised.Add("highscoreChanged");
+            issuer.scoreChanged += Note("scoreChanged");
+            issuer.highscoreChanged += Note("highscoreChanged");
             issuer.InvokePlayerAboutToFire();
             issuer.InvokePlayerFired();
             issuer.InvokePlayerStopped();
@@ -144,43 +144,29 @@ namespace Tests
             issuer.InvokeAdFinished(new AdEventData { reason = "b" });
             issuer.InvokeScoreChanged();
             issuer.InvokeHighscoreChanged();
-            Assert.Equal(new[]
-            {
-                "playerAboutToFire", "playerFired", "playerStopped", "gameStarted", "gameOver",
-                "adStarted a", "adFinished b", "scoreChanged", "highscoreChanged",
-            }, raised);
+            Assert.Equal("playerAboutToFire playerFired playerStopped gameStarted gameOver adStarted a adFinished b scoreChanged highscoreChanged",
+                string.Join(" ", raised));
         }
 
-        List<string> ShowAd(out ShowResult? calledBack)
+        [Fact]
+        public void Ads_ShowRecordsTimeRaisesStartedThenFinishedAndCallsBackEvenOnFailure()
         {
+            Application.platform = RuntimePlatform.Android;
             new GameObject().AddComponent<DependencyInitializer>();
             D.saveState.secondsPlayed = 50;
             var raised = new List<string>();
             D.gameEvents.adStarted += data => raised.Add($"started {data.type} {data.reason} {data.result}");
             D.gameEvents.adFinished += data => raised.Add($"finished {data.type} {data.reason} {data.result}");
-            ShowResult? result = null;
-            D.ads.Show(AdType.Static, "test", r => result = r);
-            calledBack = result;
-            Assert.Equal(50, LocalSettings.lastAdTime);
-            return raised;
-        }
-
-        [Fact]
-        public void Ads_ShowRecordsTimeRaisesStartedThenFinishedAndCallsBack()
-        {
-            Application.platform = RuntimePlatform.Android;
-            Assert.Equal(new[] { "started Static test ", "finished Static test Finished" }, ShowAd(out var result));
-            Assert.Equal(ShowResult.Finished, result);
             Assert.True(D.ads.IsReady(AdType.Static));
+            D.ads.Show(AdType.Static, "test", result => raised.Add("callback " + result));
+            Assert.Equal(50, LocalSettings.lastAdTime);
             Assert.False(D.ads.IsReady((AdType)99));
-        }
-
-        [Fact]
-        public void Ads_FailedShowStillRaisesFinishedAndCallsBack()
-        {
-            Assert.Equal(new[] { "started Static test ", "finished Static test Failed" }, ShowAd(out var result));
-            Assert.Equal(ShowResult.Failed, result);
-            Assert.False(D.ads.IsReady(AdType.Static));
+            D.ads.Show((AdType)99, "unmapped", result => raised.Add("callback " + result));
+            Assert.Equal(new[]
+            {
+                "started Static test ", "finished Static test Finished", "callback Finished",
+                "started 99 unmapped ", "finished 99 unmapped Failed", "callback Failed",
+            }, raised);
         }
 
         bool AdShownOnSceneLoad(double secondsPlayed, float secondsSinceStartup, float lastAdTime)

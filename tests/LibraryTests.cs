@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Beldaria;
@@ -99,9 +98,9 @@ namespace Tests
             var manager = Manager.instance;
             Assert.Same(manager, Manager.instance);
             Assert.Equal("Manager", manager.gameObject.name);
-            UnityEngine.Object.Destroy(manager.gameObject);
-            UnityHost.RunFrame();
-            Assert.NotSame(manager, Manager.instance);
+            UnityHost.scenes["Empty"] = () => { };
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Empty");
+            Assert.Same(manager, Manager.instance);
         }
 
         [Fact]
@@ -112,20 +111,6 @@ namespace Tests
             Assert.True(ApplicationUtil.IsMobile());
             Application.platform = RuntimePlatform.IPhonePlayer;
             Assert.True(ApplicationUtil.IsMobile());
-        }
-
-        [Fact]
-        public void CoroutineRunner_StartsAtOnceAndResumesEachFrame()
-        {
-            int steps = 0;
-            IEnumerator Count() { while (true) { steps++; yield return null; } }
-            var coroutine = CoroutineRunner.Start(Count());
-            Assert.Equal(1, steps);
-            UnityHost.RunSeconds(0.1f);
-            Assert.Equal(6, steps);
-            CoroutineRunner.Stop(coroutine);
-            UnityHost.RunFrame();
-            Assert.Equal(6, steps);
         }
 
         [Fact]

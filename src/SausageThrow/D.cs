@@ -17,6 +17,7 @@ namespace SausageThrow
         public static AdvertisementWrapper ads { get; private set; }
         public static ISaveStorage saveStorage { get; private set; }
         public static SaveState saveState { get; private set; }
+        public static TutorialState tutorialState { get; private set; }
 
         public static bool didInit => _initialization != null && _initialization.didInit;
 
@@ -30,6 +31,7 @@ namespace SausageThrow
             _initialization = new InitializationState();
             gameEvents = new GameEventIssuer();
             ads = new AdvertisementWrapper();
+            tutorialState = new TutorialState();
             saveStorage = new FileSaveStorage();
             saveStorage.initializedObservable.changed += OnStorageInitialized;
             OnStorageInitialized(saveStorage.initializedObservable.value);

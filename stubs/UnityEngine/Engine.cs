@@ -14,6 +14,7 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float realtimeSinceStartup => unscaledTime;
+        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public enum RuntimePlatform { LinuxPlayer, WindowsPlayer, OSXPlayer, Android, IPhonePlayer }
@@ -57,6 +58,29 @@ namespace UnityEngine
     {
         static readonly System.Random _random = new System.Random();
         public static float Range(float min, float max) => min + (float)_random.NextDouble() * (max - min);
+    }
+
+    /// <summary>Set by the host.</summary>
+    public static class Screen
+    {
+        public static int width { get; set; }
+        public static int height { get; set; }
+    }
+
+    /// <summary>The pointer, which the host sets through UnityHost.SetPointer; button 0 is the primary one.</summary>
+    public static class Input
+    {
+        internal static bool _pressed, _wasPressed;
+        public static Vector3 mousePosition { get; internal set; }
+        public static bool GetMouseButton(int button) => button == 0 && _pressed;
+        public static bool GetMouseButtonDown(int button) => button == 0 && _pressed && !_wasPressed;
+        public static bool GetMouseButtonUp(int button) => button == 0 && !_pressed && _wasPressed;
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : PropertyAttribute
+    {
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
