@@ -182,6 +182,16 @@ namespace Tests
             Assert.InRange(shown, before - 0.05f, before);
             UnityHost.RunSeconds(1f);
             Assert.Equal(0f, shown, 0.0001f);
+            tween.Stop();
+            tween.RunForward();
+            UnityHost.RunSeconds(1.1f);
+            Assert.Equal(1f, shown, 0.0001f);
+            tween.RunBackwards();
+            UnityHost.RunSeconds(0.3f);
+            tween.Stop();
+            tween.RunForward();
+            UnityHost.RunSeconds(1.1f);
+            Assert.Equal(1f, shown, 0.0001f);
         }
 
         [Fact]

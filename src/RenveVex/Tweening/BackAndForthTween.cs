@@ -47,11 +47,12 @@ namespace RenveVex.Tweening
             {
                 if (_currentCoroutine is null)
                 {
-                    return Mathf.Approximately(_currentT, 0);
+                    return _easingWasReversed || Mathf.Approximately(_currentT, 0);
                 }
 
-                // While running, direction comes from the last run call. While idle, only t at 0
-                // counts as start, so a stop midway reads as towards the end.
+                // While running, direction comes from the last run call. While idle, a stop after
+                // running backwards still reads as towards the start, as does t at 0; a stop midway
+                // through a forward run reads as towards the end.
                 return _easingWasReversed;
             }
         }
