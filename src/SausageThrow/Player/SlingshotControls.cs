@@ -77,7 +77,7 @@ namespace SausageThrow.Player
         /// </summary>
         public float CalculateRelativeVelocity()
         {
-            HashSet<Rigidbody> rigidsUnreliefOn = new HashSet<Rigidbody>();
+            HashSet<Rigidbody> rigidsReliedOn = new HashSet<Rigidbody>();
             
             foreach (Rigidbody r in _allRigidbodies)
             {
@@ -91,14 +91,14 @@ namespace SausageThrow.Player
 
                     if (otherR != null)
                     {
-                        rigidsUnreliefOn.Add(otherR);
+                        rigidsReliedOn.Add(otherR);
                     }
                 }
             }
 
             float relativeVelocity = _rigidbody.velocity.magnitude;
 
-            foreach (Rigidbody r in rigidsUnreliefOn)
+            foreach (Rigidbody r in rigidsReliedOn)
             {
                 // A support seen for the first time has no previous position, so it cannot lower
                 // the result until the next call.
@@ -117,7 +117,7 @@ namespace SausageThrow.Player
             // hit loses its history.
             _rigidBodyToPreviousRelativePos.Clear();
             
-            foreach (Rigidbody r in rigidsUnreliefOn)
+            foreach (Rigidbody r in rigidsReliedOn)
             {
                 Vector3 relativePos = r.transform.InverseTransformPoint(transform.position);
                 _rigidBodyToPreviousRelativePos.Add(r, relativePos);
