@@ -238,11 +238,11 @@ namespace SausageThrow.Player
 
             if (yAxisAngle < _shallowestAngle || (norm.y > 0 && yAxisAngle < 90))
             {
-                norm = Quaternion.Euler(0f, 0f, -_shallowestAngle) * new Vector3(1, 0, 0);
+                norm = Quaternion.Euler(0f, 0f, -_shallowestAngle) * Vector3.right;
             }
             else if (yAxisAngle > (180f - _shallowestAngle) || (norm.y > 0 && yAxisAngle > 90))
             {
-                norm = Quaternion.Euler(0f, 0f, 180f + _shallowestAngle) * new Vector3(1, 0, 0);
+                norm = Quaternion.Euler(0f, 0f, 180f + _shallowestAngle) * Vector3.right;
             }
 
             return norm * mag;
