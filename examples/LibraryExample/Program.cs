@@ -1,5 +1,5 @@
-// The library's short example: calls each Beldaria and RenveVex job once on the Unity stand-in,
-// running frames through UnityHost where a job needs time.
+// The library's short example: calls each Beldaria and RenveVex class once on the Unity stand-in,
+// running frames through UnityHost where a class needs time.
 using System;
 using Beldaria;
 using Beldaria.PropertyAttributes;
@@ -20,37 +20,37 @@ static class Program
     static void Main(string[] args)
     {
         string text = args.Length > 0 ? args[0] : "abc";
-        Console.WriteLine($"L1 GenericSingleton: same instance: {ReferenceEquals(Settings.Instance, Settings.Instance)}");
+        Console.WriteLine($"GenericSingleton: same instance: {ReferenceEquals(Settings.Instance, Settings.Instance)}");
 
         var hover = new GameObject("Hover").AddComponent<HoverBehaviour>()
             .Wire("_magnitude", 1f).Wire("_frequence", 2f).Wire("_axis", new Vector3(0, 1, 0));
         UnityHost.RunSeconds(0.5f);
-        Console.WriteLine($"L2 HoverBehaviour: position after 0.5 s: {hover.transform.localPosition}");
+        Console.WriteLine($"HoverBehaviour: position after 0.5 s: {hover.transform.localPosition}");
 
-        Console.WriteLine($"L3 EnumAsStringAttribute: {new EnumAsStringAttribute(typeof(RuntimePlatform)).EnumType.Name}");
+        Console.WriteLine($"EnumAsStringAttribute: {new EnumAsStringAttribute(typeof(RuntimePlatform)).EnumType.Name}");
         try { new EnumAsStringAttribute(typeof(int)); }
-        catch (InvalidOperationException e) { Console.WriteLine($"L3 EnumAsStringAttribute(int): {e.Message}"); }
+        catch (InvalidOperationException e) { Console.WriteLine($"EnumAsStringAttribute(int): {e.Message}"); }
 
-        Console.WriteLine($"L4 UnityManager: {Manager.instance.name}, same instance: {Manager.instance == Manager.instance}");
+        Console.WriteLine($"UnityManager: {Manager.instance.name}, same instance: {Manager.instance == Manager.instance}");
 
         Application.platform = RuntimePlatform.Android;
-        Console.WriteLine($"L5 ApplicationUtil.IsMobile() on {Application.platform}: {ApplicationUtil.IsMobile()}");
+        Console.WriteLine($"ApplicationUtil.IsMobile() on {Application.platform}: {ApplicationUtil.IsMobile()}");
 
         float startTime = Time.unscaledTime;
-        CoroutineRunner.RunAfter(() => Console.WriteLine($"L6 CoroutineRunner.RunAfter(1 s): ran after {Time.unscaledTime - startTime:F2} s"), 1f);
-        var stopped = CoroutineRunner.RunAfter(() => Console.WriteLine("L6 stopped coroutine ran"), 0.5f);
+        CoroutineRunner.RunAfter(() => Console.WriteLine($"CoroutineRunner.RunAfter(1 s): ran after {Time.unscaledTime - startTime:F2} s"), 1f);
+        var stopped = CoroutineRunner.RunAfter(() => Console.WriteLine("CoroutineRunner.Stop: the stopped coroutine ran"), 0.5f);
         CoroutineRunner.Stop(stopped);
         var wrapper = new CoroutineWrapper(CoroutineRunner.RunAfter(null, 0.5f));
         UnityHost.RunSeconds(1.1f);
-        Console.WriteLine($"L7 CoroutineWrapper: finished: {wrapper.isFinished}");
+        Console.WriteLine($"CoroutineWrapper: finished: {wrapper.isFinished}");
 
-        Console.WriteLine($"L8 Cryptography.CreateMD5(\"{text}\"): {Cryptography.CreateMD5(text)}");
+        Console.WriteLine($"Cryptography.CreateMD5(\"{text}\"): {Cryptography.CreateMD5(text)}");
 
         float shown = 0;
         var tween = new BackAndForthTween(new BaseTween(1f, value => shown = value));
         tween.RunForward();
         UnityHost.RunSeconds(0.5f);
-        Console.Write($"L9 BackAndForthTween: forward 0.5 s: {shown:F2}");
+        Console.Write($"BackAndForthTween: forward 0.5 s: {shown:F2}");
         tween.RunBackwards();
         Console.Write($", backwards at once: {shown:F2}");
         UnityHost.RunSeconds(0.3f);
